@@ -26,5 +26,11 @@ public class CameraMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Where the camera should be: over the main character, keeping its own depth.
+        Vector3 target = new Vector3(this.mainCharacter.position.x, this.mainCharacter.position.y, this.mainCamera.position.z);
+
+        // Close part of the gap each frame, and rest once within our error.
+        if (Vector3.Distance(this.mainCamera.position, target) > this.error)
+            this.mainCamera.position = Vector3.Lerp(this.mainCamera.position, target, this.speed * Time.deltaTime);
     }
 }

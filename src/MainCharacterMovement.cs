@@ -84,13 +84,11 @@ public class MainCharacterMovement : MonoBehaviour
         // full input sets the animation direction.
         this.animator.SetInteger("direction", Mathf.Abs((int) this.horizontal_direction) + Mathf.Abs((int) this.vertical_direction));  
 
-        // Play restarts the clip every frame while moving.
-        if(Mathf.Abs((int) this.horizontal_direction) + Mathf.Abs((int) this.vertical_direction) != 0){
+        if(Mathf.Abs((int) this.horizontal_direction) + Mathf.Abs((int) this.vertical_direction) != 0 && !this.footfalls.isPlaying){
             this.footfalls.loop = true;
             this.footfalls.Play();
         }
-        // Opposite full inputs, such as right plus down, also sum to 0 and stop the footsteps.
-        if((int) this.horizontal_direction + (int) this.vertical_direction == 0){
+        if(Mathf.Abs((int) this.horizontal_direction) + Mathf.Abs((int) this.vertical_direction) == 0){
             this.footfalls.loop = false;
             this.footfalls.Stop();
         }
