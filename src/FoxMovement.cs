@@ -58,12 +58,10 @@ public class FoxMovement : MonoBehaviour
         }
 
         // The box collider is not 100 per, the gaps between it and the fox itself should be acounted for.
-        if (collision.gameObject.transform.position.x > this.foxbod.position.x && this.xdirection == 1) this.xdirection = -1;
-        // These checks only fire when a direction is exactly 1 or -1, so after a song has set
-        // fractional directions, collisions with anything but the bounds do not turn the fox.
-        if (collision.gameObject.transform.position.x < this.foxbod.position.x && this.xdirection == -1) this.xdirection = 1;
-        if (collision.gameObject.transform.position.y > this.foxbod.position.y && this.ydirection == 1) this.ydirection = -1;
-        if (collision.gameObject.transform.position.y < this.foxbod.position.y && this.ydirection == -1) this.ydirection = 1;
+        if (collision.gameObject.transform.position.x > this.foxbod.position.x && this.xdirection > 0) this.xdirection *= -1;
+        if (collision.gameObject.transform.position.x < this.foxbod.position.x && this.xdirection < 0) this.xdirection *= -1;
+        if (collision.gameObject.transform.position.y > this.foxbod.position.y && this.ydirection > 0) this.ydirection *= -1;
+        if (collision.gameObject.transform.position.y < this.foxbod.position.y && this.ydirection < 0) this.ydirection *= -1;
     }
 
     void heardMainCharacter()

@@ -119,7 +119,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TheFoxBouncesTurnsAwayFromWhatItHitsAndFacesItsWay()
+    public void TheFoxBouncesTurnsAwayFromWhatItHitsAfterASongTooAndFacesItsWay()
     {
         SetLevel(2);
         TutorialLevel.tutorial = false;
@@ -135,6 +135,12 @@ public class GameTests
         shrine.position = new Vector3(fox.position.x - 1.1f, fox.position.y + 0.5f, 0);
         Scenes.Line("2");
         Assert.Equal((10f, -10f), (fox.velocity.x, fox.velocity.y));
+        Scenes.Line("x");
+        Scenes.Line("1");
+        var heading = fox.velocity;
+        shrine.position = new Vector3(fox.position.x + heading.x * 0.07f, fox.position.y + heading.y * 0.07f, 0);
+        Scenes.Line("2");
+        Assert.Equal((-heading.x, -heading.y), (fox.velocity.x, fox.velocity.y));
     }
 
     [Fact]
